@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Ads_iOSViewSeting : MonoBehaviour {
+
+	void Awake () {
+	}
+
+	void Start () {
+	}
+}

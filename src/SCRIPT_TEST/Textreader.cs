@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Textreader : AudioManager
+{
+	private void Start ()
+	{
+			
+	}
+}
