@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using MyLibrary_CSVLoad;
 
 
 public class CSVReader : MonoBehaviour
@@ -25,8 +24,8 @@ public class CSVReader : MonoBehaviour
 	private void CSVLoad() {
 
 		// 取得したデータを格納しておくString型の2次デ配列を用意する.
-		String[,] strArray = MyCSVLoad.CSVLoad(CSV_Question,false);
-		String[,] strArrayResults = MyCSVLoad.CSVLoad(CSV_Results,false);
+		String[,] strArray = LibCsvParser.CSVLoad(ref CSV_Question);
+		String[,] strArrayResults = LibCsvParser.CSVLoad(ref CSV_Results);
 
 		// それぞれ格納する.
 		GameManager.LoadText = QuestionTextSet(strArray);
