@@ -186,6 +186,9 @@ namespace UnityEngine
         {
             get
             {
+                // 待っている間は、フレームが実時間で 1 フレーム分かかる
+                try { task?.Wait(TimeSpan.FromSeconds(Engine.FrameTime)); }
+                catch (AggregateException) { }
                 if (task == null || !task.IsCompleted) return task == null;
                 if (task.IsCompletedSuccessfully) mBytes = task.Result;
                 else mError = task.Exception == null ? "canceled" : task.Exception.GetBaseException().Message;

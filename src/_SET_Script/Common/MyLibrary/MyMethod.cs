@@ -38,6 +38,7 @@ namespace MyLibrary
         {
             TweenAlpha C_Tween = TweenAlpha.Begin(go_Obj, fTime, fTo);
             C_Tween.from = fFrom;
+            go_Obj.GetComponent<UIWidget>().alpha = fFrom;
         }
 
         // 最大公約数 (ユークリッドの互除法)
