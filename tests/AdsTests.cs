@@ -18,8 +18,7 @@ public class AdsTests
     // 設定サーバーの代わりのフォルダ
     static string Server(string version)
     {
-        string dir = Path.Combine(Path.GetTempPath(), "diagnosis-ads-" + System.Guid.NewGuid());
-        Directory.CreateDirectory(dir);
+        string dir = Game.Temp("ads-" + System.Guid.NewGuid());
         File.WriteAllText(Path.Combine(dir, "version.txt"), version);
         File.WriteAllText(Path.Combine(dir, "AdsSetting.json"), Settings);
         return dir;
@@ -70,7 +69,7 @@ public class AdsTests
     [Fact]
     public void UnreachableVersionWithNothingSavedKeepsDefaults()
     {
-        Game.Start(adsUrl: "file://" + Path.Combine(Path.GetTempPath(), "diagnosis-no-server") + "/");
+        Game.Start(adsUrl: "file://" + Path.Combine(Game.Temp("no-server"), "none") + "/");
         Engine.Run(0.1f);
         Assert.True(Ads.blAdAwake);
         Assert.Equal(0f, Ads.CArr_AdsBanner[0].gcAdsBanner.C_AdsDataBanner.fSwitchTime);

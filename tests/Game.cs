@@ -16,6 +16,17 @@ public static class Game
     static int runs;
     public static string Folder;
 
+    static Game()
+    {
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => { if (Directory.Exists(root)) Directory.Delete(root, true); };
+    }
+
+    // テスト用の一時フォルダ
+    public static string Temp(string name)
+    {
+        return Directory.CreateDirectory(Path.Combine(root, name)).FullName;
+    }
+
     // 新しいセーブデータ (keepData なら前のまま) で SceneTop から始める
     public static void Start(bool keepData = false, string adsUrl = null)
     {
