@@ -1,4 +1,6 @@
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -73,6 +75,20 @@ public class AdsTests
         Engine.Run(0.1f);
         Assert.True(Ads.blAdAwake);
         Assert.Equal(0f, Ads.CArr_AdsBanner[0].gcAdsBanner.C_AdsDataBanner.fSwitchTime);
+        Assert.False(PlayerPrefs.HasKey("AdsVer_Pub"));
+        // 応答しないサーバーはタイムアウトで読めなかったことになる
+        TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        try
+        {
+            Ads.blAdAwake = false;
+            Ads.C_AdsWWWInfo.URL = "http://" + silent.LocalEndpoint + "/";
+            Ads.C_AdsWWWInfo.fTimeOut = 0.2f;
+            Ads.GetComponent<AdsWWW>().WWWConnectStart();
+            Engine.Run(0.4f);
+        }
+        finally { silent.Stop(); }
+        Assert.True(Ads.blAdAwake);
         Assert.False(PlayerPrefs.HasKey("AdsVer_Pub"));
     }
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -77,6 +78,16 @@ public class AppTests
         Game.Click("BtnLine");
         Assert.True(BtnActController.AppButtonFlg);
         Assert.Equal(2, probe.got.Count);
+        Probe other = new GameObject("Other").AddComponent<Probe>();
+        button.TargetObj = other.gameObject;
+        button.functionName = "Hit";
+        for (int i = 0; i < 2; i++)
+        {
+            BtnActController.AppButtonFlg = true;
+            Game.Click("BtnLine");
+            Engine.Run(1f);
+        }
+        Assert.Equal(new object[] { 2, 2 }, other.got);
     }
 
     [Fact]
@@ -126,6 +137,15 @@ public class AppTests
         data._SAVEGameDate("Gallery", 2);
         Assert.Equal('1', data._ReturnGameOnlyData("Gallery", 2));
         Game.Start(keepData: true);
+        Assert.Equal("001000", GameDataManager.Instance._ReturnGameData("Gallery"));
+        // 別のスクリプトの Awake が先に Instance を読むシーンでも読み込む
+        Engine.Scene("GalleryFirst", () =>
+        {
+            GameObject g = new GameObject("Gallery");
+            g.AddComponent<GalleryCintroller>().ParentObj_1 = g;
+            typeof(Scenes).GetMethod("SceneTop", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+        });
+        Game.Start(keepData: true, scene: "GalleryFirst");
         Assert.Equal("001000", GameDataManager.Instance._ReturnGameData("Gallery"));
     }
 

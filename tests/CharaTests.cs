@@ -116,6 +116,11 @@ public class CharaTests
         Assert.All(c.Skip(2).Zip(c.Skip(1), (a, b) => a.Key - b.Key), d => Assert.InRange(d - System.Math.Round(d), -0.05, 0.05));
         star.gameObject.SendMessage("Pause");
         Assert.Single(Game.Changes(star, 5f));
+        // 名前の指定がなければアトラスのすべてから選ぶ
+        UISprite all = new GameObject("All").AddComponent<UISprite>();
+        all.atlas = star.atlas;
+        Engine.Set(all.gameObject.AddComponent<RandomSpriteChange>(), "SwitchTime", 1f);
+        Assert.Contains("button", Names(Game.Changes(all, 20f)));
     }
 
     [Fact]

@@ -27,8 +27,8 @@ public static class Game
         return Directory.CreateDirectory(Path.Combine(root, name)).FullName;
     }
 
-    // 新しいセーブデータ (keepData なら前のまま) で SceneTop から始める
-    public static void Start(bool keepData = false, string adsUrl = null)
+    // 新しいセーブデータ (keepData なら前のまま) で SceneTop (または scene) から始める
+    public static void Start(bool keepData = false, string adsUrl = null, string scene = "SceneTop")
     {
         foreach (Type t in typeof(GameManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
@@ -37,7 +37,7 @@ public static class Game
         Engine.Reset(Folder);
         Scenes.Register();
         Scenes.AdsURL = adsUrl ?? defaultAds;
-        Load("SceneTop");
+        Load(scene);
     }
 
     public static void Load(string scene)

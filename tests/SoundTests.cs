@@ -13,16 +13,21 @@ public class SoundTests
         audio = GC.C_AudioManager;
     }
 
+    static AudioSource Source(string name)
+    {
+        return Game.App.GetComponents<AudioSource>().First(s => s.clip.name == name);
+    }
+
     [Fact]
     public void PlaysStopsByTypeAndFadesOut()
     {
         Assert.Equal(new[] { "BGM_Top" }, Game.Playing());
         Assert.Equal(0.3f, audio._ReturnSoundLength("SE_Button"), 3);
         audio._Play("SE_GameStart");
-        audio._Stop(enumSoundType.BGM);
+        audio._Stop(enumSoundType.BGM, true);
         Assert.Equal(new[] { "SE_GameStart" }, Game.Playing());
         audio._Play("BGM_GameMain");
-        AudioSource bgm = Game.App.GetComponents<AudioSource>().First(s => s.clip.name == "BGM_GameMain");
+        AudioSource bgm = Source("BGM_GameMain");
         audio._StopEffect("BGM_GameMain", 1f);
         Engine.Run(0.5f);
         Assert.InRange(bgm.volume, 0.15f, 0.25f);
@@ -43,6 +48,36 @@ public class SoundTests
         Assert.Equal(new[] { "BGM_Top" }, Game.Playing());
         audio._Stop(true);
         Assert.Empty(Game.Playing());
+        audio._Play("BGM_Top");
+        audio._StopEffect("BGM_Top", 1f);
+        audio._Stop(enumSoundType.BGM);
+        audio._Destroy(enumSoundType.BGM);
+        Assert.Equal(new[] { "BGM_Top" }, Game.Playing());
+        Engine.Run(1.1f);
+        Assert.Empty(Game.Playing());
+        audio._Destroy(enumSoundType.BGM, true);
+        Assert.Equal(2, Game.App.GetComponents<AudioSource>().Length);
+    }
+
+    [Fact]
+    public void FadeCutShortStopsOrKeepsItsSoundAtItsVolume()
+    {
+        AudioSource top = Source("BGM_Top"), main = Source("BGM_GameMain");
+        audio._StopEffect("BGM_Top", 1f);
+        Engine.Run(0.5f);
+        audio._Play("BGM_Top");
+        Engine.Run(0.6f);
+        Assert.True(top.isPlaying);
+        Assert.Equal(1f, top.volume);
+        audio._Play("BGM_GameMain");
+        audio._StopEffect("BGM_Top", 1f);
+        Engine.Run(0.5f);
+        audio._StopEffect("BGM_GameMain", 1f);
+        Assert.False(top.isPlaying);
+        Assert.Equal(1f, top.volume);
+        Engine.Run(0.5f);
+        audio._Stop("BGM_GameMain");
+        Assert.Equal(0.4f, main.volume);
     }
 
     [Fact]

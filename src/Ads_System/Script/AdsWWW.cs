@@ -91,7 +91,7 @@ public class AdsWWW : MonoBehaviour
 
 
 
-		if ( wwwVer.error != null )
+		if ( !wwwVer.isDone || wwwVer.error != null )
 		{
 			if (AdsManager.instance.bAdsDebug)
 			{
@@ -147,7 +147,7 @@ public class AdsWWW : MonoBehaviour
 			// タイムアウトのチェック
 			yield return StartCoroutine( ResponceCheckForTimeOutWWW( www , AdsManager.instance.C_AdsWWWInfo.fTimeOut) );
 
-			if ( www.error != null )
+			if ( !www.isDone || www.error != null )
 			{
 				bFileLoad = false;
 
@@ -187,7 +187,7 @@ public class AdsWWW : MonoBehaviour
 			// タイムアウトのチェック
 			yield return StartCoroutine( ResponceCheckForTimeOutWWW( www , 5.0f ) );
 
-			if ( www.error != null )
+			if ( !www.isDone || www.error != null )
 			{
 				if (AdsManager.instance.bAdsDebug)
 				{

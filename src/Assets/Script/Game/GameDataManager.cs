@@ -58,7 +58,7 @@ public class GameDataManager : MonoBehaviour {
 	public bool _SceneMoveFlg { get; set; } // シーン移動フラグ.
 	
 	private void Awake() {
-		if (null == myInstance) {
+		if (null == myInstance || this == myInstance) { // 先に Instance で探されていても読み込む
 			myInstance = this;
 			MAX_PrsDATA = C_GameData.Length;
 			LOADGameDate();

@@ -23,9 +23,7 @@ public class RandomSpriteChange : MonoBehaviour
 
 		void Start ()
 		{
-				if (string.Empty != OneSpriteName) {
-						RebuildSpriteList ();
-				}
+				RebuildSpriteList (); // 指定がなければアトラスのすべて
 		}
 
 		void Update ()

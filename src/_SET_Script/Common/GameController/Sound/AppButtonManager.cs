@@ -17,6 +17,8 @@ public class AppButtonManager : MonoBehaviour
     public int intArgument;
     //フェード
     public bool OnFadeOut = true;
+    //タグで探した対象か
+    private bool blTagTarget;
 
 
     void OnClick()
@@ -34,6 +36,7 @@ public class AppButtonManager : MonoBehaviour
                 BtnActController.GameButtonFlg = false;
 
                 //親にあるアプリケーションマネジメントスクリプトを取得するためのタグ
+                blTagTarget = (null == TargetObj);
                 if (null == TargetObj)
                 {
                     TargetObj = GameObject.FindGameObjectWithTag("AppManager");
@@ -83,7 +86,10 @@ public class AppButtonManager : MonoBehaviour
             {
                 TargetObj.SendMessage(functionName);
             }
-            TargetObj = null;
+            if (blTagTarget)
+            {
+                TargetObj = null;
+            }
         }
     }
 }

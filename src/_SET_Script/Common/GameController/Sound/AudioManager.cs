@@ -54,6 +54,7 @@ public class AudioManager : MonoBehaviour {
     //コルーチンコントロール
     private IEnumerator IE_Coroutine;
     private int st_IECoroutineControlINDEX = MAX_SOUND;
+    private float fIECoroutineVolume;   //フェード前の音量
 
 
 
@@ -283,6 +284,10 @@ public class AudioManager : MonoBehaviour {
             if (SoundName == C_SoundClass[i].SoundName
                 && null != C_SoundClass[i].ASource.clip)
             {
+                if (i == st_IECoroutineControlINDEX)
+                {
+                    StopIE_Coroutine();
+                }
                 C_SoundClass[i].ASource.Stop();
                 C_SoundClass[i].ASource.Play();
                 return;
@@ -346,7 +351,8 @@ public class AudioManager : MonoBehaviour {
         if (enumSoundType.NoType != enumSelectSoundType)    //タイプのみ使用
         {
             if (MAX_SOUND > st_IECoroutineControlINDEX
-                && enumSelectSoundType == C_SoundClass[st_IECoroutineControlINDEX].enSoundType)
+                && enumSelectSoundType == C_SoundClass[st_IECoroutineControlINDEX].enSoundType
+                && (ForcedProcessFlg || false == C_SoundClass[st_IECoroutineControlINDEX].NotBatchControl))
             {
                 StopIE_Coroutine();
             }
@@ -354,9 +360,11 @@ public class AudioManager : MonoBehaviour {
             {
                 //一致するタイプ
                 //再生中のみストップ
+                //ただしfalseは強制処理を行う
                 if (null != C_SoundClass[i].ASource
                     && enumSelectSoundType == C_SoundClass[i].enSoundType 
-                    && C_SoundClass[i].ASource.isPlaying)
+                    && C_SoundClass[i].ASource.isPlaying
+                    && (ForcedProcessFlg || false == C_SoundClass[i].NotBatchControl))
                 {
                     C_SoundClass[i].ASource.Stop();
                 }
@@ -398,8 +406,13 @@ public class AudioManager : MonoBehaviour {
                 && SoundName == C_SoundClass[i].SoundName
                 && C_SoundClass[i].ASource.isPlaying)
             {
-                //waitフェードスレッド使用確認
+                //waitフェードスレッド使用確認 別の音がフェード中ならその音は止める
+                if (MAX_SOUND > st_IECoroutineControlINDEX && i != st_IECoroutineControlINDEX)
+                {
+                    C_SoundClass[st_IECoroutineControlINDEX].ASource.Stop();
+                }
                 StopIE_Coroutine();
+                fIECoroutineVolume = C_SoundClass[i].ASource.volume;
                 //代入 上のStopIE_Coroutine();メソッドでNullにするからここで代入
                 IE_Coroutine =
                     IE_StopSoundEffect(i, StopTime);
@@ -417,6 +430,7 @@ public class AudioManager : MonoBehaviour {
         if (null != IE_Coroutine)
         {
             StopCoroutine(IE_Coroutine);
+            C_SoundClass[st_IECoroutineControlINDEX].ASource.volume = fIECoroutineVolume;   //音量を戻す
             IE_Coroutine = null;
             st_IECoroutineControlINDEX = MAX_SOUND;
         }
@@ -488,16 +502,19 @@ public class AudioManager : MonoBehaviour {
         else if (enumSoundType.NoType != enumSelectSoundType)    //タイプのみ使用
         {
             if (MAX_SOUND > st_IECoroutineControlINDEX
-                && enumSelectSoundType == C_SoundClass[st_IECoroutineControlINDEX].enSoundType)
+                && enumSelectSoundType == C_SoundClass[st_IECoroutineControlINDEX].enSoundType
+                && (ForcedProcessFlg || false == C_SoundClass[st_IECoroutineControlINDEX].NotBatchControl))
             {
                 StopIE_Coroutine();
             }
             for (int i = 0; i < MAX_SOUND; i++)
             {
                 //一致するタイプ
+                //ただしfalseは強制処理を行う
                 if (null != C_SoundClass[i].ASource &&
                     null != C_SoundClass[i].ASource.clip &&
-                    enumSelectSoundType == C_SoundClass[i].enSoundType)
+                    enumSelectSoundType == C_SoundClass[i].enSoundType &&
+                    (ForcedProcessFlg || false == C_SoundClass[i].NotBatchControl))
                 {
                     RefreshAudioSource(i);
                 }
