@@ -66,12 +66,12 @@ public class AppButtonManager : MonoBehaviour
         {
             if (null != GameObject.FindGameObjectWithTag("EffectPanel"))
             {
-                GameObject goTemoPbj = MyLibrary.MyMethod._ObjectInstanceStartRetrun(
+                GameObject goTempObj = MyLibrary.MyMethod._ObjectInstanceStartRetrun(
                     "Effect/Effect_Brack",
                     GameObject.FindGameObjectWithTag("EffectPanel").transform);
-                MyLibrary.MyMethod._setTweenAlpha(ref goTemoPbj, EffectWaitTime,
+                MyLibrary.MyMethod._setTweenAlpha(ref goTempObj, EffectWaitTime,
                     0f, 1f);
-                goTemoPbj = null;
+                goTempObj = null;
             }
             yield return new WaitForSeconds(EffectWaitTime);
         }
