@@ -15,26 +15,24 @@ public class GalleryCintroller_Mini : MonoBehaviour
 	
 	private void SetObject(){
 		
-		int strObjectY = -110;
+		int iObjectY = -110;
 		
 		// セーブデータの情報.
 		string strGalleryData = GameDataManager.Instance._ReturnGameData("Gallery");
 		Debug.Log ("strGalleryData" + strGalleryData);
 				
-		int buffer = strGalleryData.Length;
-		
 		GameObject OpenObj = Resources.Load ("Gallery/GalleryOPEN") as GameObject;
 		GameObject CloseObj = Resources.Load ("Gallery/GalleryCLOSE") as GameObject;
 		
 		string strDATA = string.Empty;
 		
-		for (int i = 1; i <= buffer; i++) {
+		for (int i = 1; i <= strGalleryData.Length; i++) {
 			
 			GameObject Temp;
 			
 			if(strGalleryData[i-1] == '1') {
 				Temp = MyLibrary.MyMethod._ObjectInstanceStartRetrun(OpenObj,ParentObj_1.transform,Vector3.one,
-				new Vector3(0,strObjectY*(i-1),0));
+				new Vector3(0,iObjectY*(i-1),0));
 				
 				Temp.GetComponent<AppButtonManager>().intArgument = i;
 				
@@ -55,7 +53,7 @@ public class GalleryCintroller_Mini : MonoBehaviour
 			}
 			else {
 				Temp = MyLibrary.MyMethod._ObjectInstanceStartRetrun(CloseObj,ParentObj_1.transform,Vector3.one,
-				new Vector3(0,strObjectY*(i-1),0));
+				new Vector3(0,iObjectY*(i-1),0));
 			}
 			
 		}
