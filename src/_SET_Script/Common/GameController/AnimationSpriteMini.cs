@@ -39,10 +39,10 @@ public class AnimationSpriteMini : MonoBehaviour
             && 0 < fSpriteTime[AnIndex])
         {
             mDelta += RealTime.deltaTime;
-            float Time = (1f / fSpriteTime[AnIndex]);
-            if (Time < mDelta)
+            float fInterval = 1f / fSpriteTime[AnIndex];
+            if (fInterval < mDelta)
             {
-                mDelta = (0f < Time) ? mDelta - Time : 0f;
+                mDelta = (0f < fInterval) ? mDelta - fInterval : 0f;
                 if ((++AnIndex) >= sSpriteName.Length)
                 {
                     AnIndex = 0;
