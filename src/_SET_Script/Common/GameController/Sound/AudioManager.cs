@@ -154,8 +154,7 @@ public class AudioManager : MonoBehaviour {
     public void _Stop(enumSoundType enumSelectSoundType,
                         bool ForcedProcessFlg = false)
     {
-        string[] a = new string[0];
-        StopSound(a,
+        StopSound(new string[0],
                     enumSelectSoundType,
                     ForcedProcessFlg);
     }
@@ -165,8 +164,7 @@ public class AudioManager : MonoBehaviour {
      */
     public void _Stop(bool ForcedProcessFlg = false)
     {
-        string[] a = new string[0];
-        StopSound(a,
+        StopSound(new string[0],
                     enumSoundType.NoType,
                     ForcedProcessFlg);
     }
@@ -196,8 +194,7 @@ public class AudioManager : MonoBehaviour {
     public void _Destroy(enumSoundType enumSelectSoundType,
                             bool ForcedProcessFlg = false)
     {
-        string[] a = new string[0];
-        DestroySound(a,
+        DestroySound(new string[0],
                         enumSelectSoundType,
                         ForcedProcessFlg);
     }
@@ -207,8 +204,7 @@ public class AudioManager : MonoBehaviour {
      */
     public void _Destroy(bool ForcedProcessFlg = false)
     {
-        string[] a = new string[0];
-        DestroySound( a,
+        DestroySound(new string[0],
                         enumSoundType.NoType,
                         ForcedProcessFlg);
     }
@@ -234,8 +230,7 @@ public class AudioManager : MonoBehaviour {
     {
         string TempSoundDirectory = "Audio/" + SoundName;
 
-        AudioClip a = Resources.Load(TempSoundDirectory) as AudioClip;
-        return a;
+        return Resources.Load(TempSoundDirectory) as AudioClip;
     }
     /*
      * セットデータ
