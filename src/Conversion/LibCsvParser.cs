@@ -4,13 +4,11 @@ using UnityEngine;
 
 public class LibCsvParser : MonoBehaviour {
     public static string[,] CSVLoad(ref TextAsset csvtext) {
-		string[,] CSVData = SplitCsvGrid(csvtext.text);
-		return CSVData;
+		return SplitCsvGrid(csvtext.text);
 	}
 
 	public static string[,] CSVLoad(string csvtext) {
-		string[,] CSVData = SplitCsvGrid(csvtext);
-		return CSVData;
+		return SplitCsvGrid(csvtext);
 	}
 
 	public static string[,] SplitCsvGrid(string csvText) {
@@ -40,7 +38,7 @@ public class LibCsvParser : MonoBehaviour {
 	
 	public static string[] SplitCsvLine(string line){
 		// 整形して返す
-		return(from System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(line,"(((?<x>(?=[,\\r\\n]+))|\"(?<x>([^\"]|\"\")+)\"|(?<x>[^,\\r\\n]+)),?)",
-																										   System.Text.RegularExpressions.RegexOptions.ExplicitCapture) select ((System.Text.RegularExpressions.Capture)m.Groups[1]).Value).ToArray();
+		return(from Match m in Regex.Matches(line,"(((?<x>(?=[,\\r\\n]+))|\"(?<x>([^\"]|\"\")+)\"|(?<x>[^,\\r\\n]+)),?)",
+																										   RegexOptions.ExplicitCapture) select m.Groups[1].Value).ToArray();
 	}
 }
