@@ -34,6 +34,6 @@ public class AdsUseDefine : MonoBehaviour {
         float temp_fHeiRatio = Screen.height / temp_GCD;
         float temp_fWidRatio = Screen.width / temp_GCD;
 
-        AdsIconDisplaySizeViewFlg = ((temp_fHeiRatio / temp_fWidRatio) >= 1.64F ? true : false);
+        AdsIconDisplaySizeViewFlg = (temp_fHeiRatio / temp_fWidRatio) >= 1.64F;
     }
 }
