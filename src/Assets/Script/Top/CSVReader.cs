@@ -39,13 +39,13 @@ public class CSVReader : MonoBehaviour
 	private String[,,] QuestionTextSet(String[,] TextS)
 	{
 		String[,,] Ret = new String[TextS.GetLength (0) / TextLineCount, TextLineCount, 2];
-		int C = 0;
+		int iLine = 0;
 		for (int i = 0; i < Ret.GetLength (0); i++) {
 			for (int j = 0; j < Ret.GetLength (1); j++) {
 				for (int k = 0; k < 2; k++) {
-					Ret [i, j, k] = TextS [C, k];
+					Ret [i, j, k] = TextS [iLine, k];
 				}
-				C++;
+				iLine++;
 			}
 		}
 		return Ret;
