@@ -55,9 +55,7 @@ public class AnimeEven : MonoBehaviour
     //===================================================
     private int ChangeString_PushInt(string StChangeString, int index)
     {
-        char Temp = StChangeString[index];
-
-        switch (Temp)
+        switch (StChangeString[index])
         {
             case '0':
                 {
