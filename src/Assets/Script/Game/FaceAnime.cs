@@ -57,12 +57,12 @@ public class FaceAnime : MonoBehaviour
 		/// <returns>The animation.</returns>
 		IEnumerator MabatakiAnime ()
 		{
-				int X = Random.Range (1, 2);
+				int OpenWaitTime = Random.Range (1, 2);
 				float WaitTime = 0.08f;
 				int IndexLength = C_Eye [mIndex_MainEye].stEye_SpriteName.Length;
 		
 				SwitchSprite_Eye (mIndex_MainEye, 0);
-				yield return new WaitForSeconds (X);
+				yield return new WaitForSeconds (OpenWaitTime);
 		
 				for (int i = 1; i < IndexLength; i++) {
 						SwitchSprite_Eye (mIndex_MainEye, i);
@@ -78,8 +78,8 @@ public class FaceAnime : MonoBehaviour
 				}
 				SwitchSprite_Eye (mIndex_MainEye, 0);
 		
-				X = Random.Range (2, 4);
-				yield return new WaitForSeconds (X);
+				OpenWaitTime = Random.Range (2, 4);
+				yield return new WaitForSeconds (OpenWaitTime);
 				m_MainEyeAwakeFlg = false;
 				SwitchFace (mIndex_MainEye);
 		}
