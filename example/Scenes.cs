@@ -95,7 +95,7 @@ public static class Scenes
         GameObject main = Panels();
         Add<GameMain>(main);
         Add<CharaManager>(Obj("Chara", main));
-        for (int i = 1; i <= 6; i++) Button(main, "BtnResult" + i, "AppLoadResult", i);
+        for (int i = 1; i <= GameDataManager.MaxResults; i++) Button(main, "BtnResult" + i, "AppLoadResult", i);
         Button(main, "BtnTitle", "AppLoadTitle");
     }
 
