@@ -4,7 +4,7 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-// J12 広告設定のダウンロード、J13 広告の表示、J14 動画広告、J15 シェアとレビュー
+// 広告設定のダウンロード、広告の表示、動画広告、シェアとレビュー
 public class AdsTests
 {
     const string Settings = @"[

@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// J1 シーンの流れ、J2 アプリのボタン、J3 ゲームのボタン、J5 セーブデータ、J16 デバッグ表示
+// シーンの流れ、アプリのボタン、ゲームのボタン、セーブデータ、デバッグ表示
 public class AppTests
 {
     public AppTests() { Game.Start(); }

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J9 キャラクター、J10 スプライトアニメーション
+// キャラクター、スプライトアニメーション
 public class CharaTests
 {
     public CharaTests() { Game.Start(); }

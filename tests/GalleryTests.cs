@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J7 ギャラリー、J8 フェードとアニメーション終了
+// ギャラリー、フェードとアニメーション終了
 public class GalleryTests
 {
     public GalleryTests()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J11 ガイダンス
+// ガイダンス
 public class GuidanceTests
 {
     public GuidanceTests() { Game.Start(); }

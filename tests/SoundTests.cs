@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J4 サウンド (GameManager が登録した Resources/Audio の音)
+// サウンド (GameManager が登録した Resources/Audio の音)
 public class SoundTests
 {
     readonly AudioManager audio;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J6 CSV のテキスト
+// CSV のテキスト
 public class TextTests
 {
     public TextTests() { Game.Start(); }
