@@ -37,7 +37,7 @@ public class AppButtonManager : MonoBehaviour
 
                 //親にあるアプリケーションマネジメントスクリプトを取得するためのタグ
                 blTagTarget = (null == TargetObj);
-                if (null == TargetObj)
+                if (blTagTarget)
                 {
                     TargetObj = GameObject.FindGameObjectWithTag("AppManager");
                 }
